@@ -29,7 +29,7 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		Vector3(N.Vector3 v) : this(v.X, v.Y, v.Z) { }
+		internal Vector3(N.Vector3 v) : this(v.X, v.Y, v.Z) { }
 
 		internal N.Vector3 numerics => new N.Vector3(x, y, z);
 		public static Vector3 zero => new Vector3();
@@ -47,7 +47,6 @@ namespace UnityEngine
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 		public override bool Equals(object other) => other is Vector3 v && this == v;
 		public override int GetHashCode() => numerics.GetHashCode();
-		internal static Vector3 From(N.Vector3 v) => new Vector3(v);
 	}
 
 	public struct Quaternion
@@ -71,7 +70,7 @@ namespace UnityEngine
 		}
 
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => new Quaternion(N.Quaternion.Slerp(a.value, b.value, Math.Clamp(t, 0, 1)));
-		public static Vector3 operator *(Quaternion rotation, Vector3 v) => Vector3.From(N.Vector3.Transform(v.numerics, rotation.value));
+		public static Vector3 operator *(Quaternion rotation, Vector3 v) => new Vector3(N.Vector3.Transform(v.numerics, rotation.value));
 	}
 
 	public struct Rect
