@@ -105,6 +105,8 @@ public class AIEnemy : MonoBehaviour
 		anim.SetBool("FoundPlayer", false);
 		anim.SetTrigger("Died");
 		StartCoroutine(ClearAsset());
+		// Update stops here, so this runs once; ClearAsset goes on.
+		enabled = false;
 	}
 
 	IEnumerator ClearAsset()

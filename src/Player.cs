@@ -53,6 +53,11 @@ public class Player : MonoBehaviour
 	private float rotationSpeed = 30f;
 	private Vector3 inputVec;
 	private Vector3 targetDirection;
+	// F and E pressed since the last physics step, and in that step.
+	private bool pickupPressed;
+	private bool openPressed;
+	private bool pickupThisStep;
+	private bool openThisStep;
 	public Water_Danger water;
 
 	public bool gamePause;
@@ -77,6 +82,7 @@ public class Player : MonoBehaviour
 		if(Input.GetKeyDown("f"))
 		{
 			Debug.Log("YESSSSSSS");
+			pickupPressed = true;
 			animator.SetBool("Pickup", true) ;
 			// Invoke finds the method by its string name, so renaming PickupFlase stops the reset.
 			Invoke("PickupFlase", 1);
@@ -84,6 +90,7 @@ public class Player : MonoBehaviour
 		if(Input.GetKeyDown("e"))
 		{
 			Debug.Log("OhYESSSSSSS");
+			openPressed = true;
 			animator.SetBool("Open", true);
 			Invoke("OpenFlase", 1);
 
@@ -108,6 +115,13 @@ public class Player : MonoBehaviour
 		}
 		
 		UpdateMovement();
+	}
+	// Steps need not fall in the frame of a press, so each takes the presses since the last.
+	void FixedUpdate()
+	{
+		pickupThisStep = pickupPressed;
+		openThisStep = openPressed;
+		pickupPressed = openPressed = false;
 	}
 	public IEnumerator COStunPause(float pauseTime)
 	{
@@ -155,10 +169,9 @@ public class Player : MonoBehaviour
 	{
 		Vector3 motion = inputVec;
 
+		GetCameraRelativeMovement();
 		// Rotate toward movement direction
 		RotateTowardMovementDirection();
-		// Runs after the rotation, so each frame turns toward the previous frame's direction.
-		GetCameraRelativeMovement();
 	}
 	void OnTriggerEnter(Collider theCollision)
 	{
@@ -207,10 +220,13 @@ public class Player : MonoBehaviour
 			if (healthBar <= 0)
 			{
 				healthBar = 0;
-				animator.SetTrigger("Death");
-				// Each step at zero health while touching the sword starts another WaitDeath.
-				StartCoroutine(WaitDeath());
-				
+				// Only the first step at zero health fires the trigger and starts WaitDeath.
+				if (!Death)
+				{
+					Death = true;
+					animator.SetTrigger("Death");
+					StartCoroutine(WaitDeath());
+				}
 			}
 		}
 		if (theCollision.gameObject.name == "Item")
@@ -226,7 +242,7 @@ public class Player : MonoBehaviour
 			Debug.Log("Food");
 			isGetFood = true;
 			Debug.Log(isGetFood);
-			if(Input.GetKeyDown(KeyCode.F))
+			if(pickupThisStep)
 			{
 				Debug.Log("GetFood");
 				animator.SetBool("Pickup", true) ;
@@ -252,7 +268,7 @@ public class Player : MonoBehaviour
 			Debug.Log("Apple");
 			isGetApple = true;
 			Debug.Log(isGetApple);
-			if(Input.GetKeyDown(KeyCode.F))
+			if(pickupThisStep)
 			{
 				
 				Debug.Log("GetApple");
@@ -275,7 +291,7 @@ public class Player : MonoBehaviour
 		{
 			
 			isGetApple2 = true;
-			if(Input.GetKeyDown(KeyCode.F))
+			if(pickupThisStep)
 			{
 				
 				getAppleIsDone2 = true;
@@ -296,7 +312,7 @@ public class Player : MonoBehaviour
 		{
 			
 			isGetApple3 = true;
-			if(Input.GetKeyDown(KeyCode.F))
+			if(pickupThisStep)
 			{
 				
 				getAppleIsDone3 = true;
@@ -316,7 +332,7 @@ public class Player : MonoBehaviour
 		{
 			
 			isGetApple4 = true;
-			if(Input.GetKeyDown(KeyCode.F))
+			if(pickupThisStep)
 			{
 				
 				getAppleIsDone4 = true;
@@ -336,7 +352,7 @@ public class Player : MonoBehaviour
 		{
 			
 			isGetApple5 = true;
-			if(Input.GetKeyDown(KeyCode.F))
+			if(pickupThisStep)
 			{
 				
 				getAppleIsDone5 = true;
@@ -356,7 +372,7 @@ public class Player : MonoBehaviour
 		{
 			
 			isGetApple6 = true;
-			if(Input.GetKeyDown(KeyCode.F))
+			if(pickupThisStep)
 			{
 				
 				getAppleIsDone6 = true;
@@ -376,7 +392,7 @@ public class Player : MonoBehaviour
 		{
 			
 			isGetApple7 = true;
-			if(Input.GetKeyDown(KeyCode.F))
+			if(pickupThisStep)
 			{
 				
 				getAppleIsDone7 = true;
@@ -396,7 +412,7 @@ public class Player : MonoBehaviour
 		{
 			
 			isGetApple8 = true;
-			if(Input.GetKeyDown(KeyCode.F))
+			if(pickupThisStep)
 			{
 				
 				getAppleIsDone8 = true;
@@ -416,7 +432,7 @@ public class Player : MonoBehaviour
 		{
 			
 			isGetLight1 = true;
-			if(Input.GetKeyDown(KeyCode.E))
+			if(openThisStep)
 			{
 				
 				getLightIsDone1 = true;
@@ -439,7 +455,7 @@ public class Player : MonoBehaviour
 		{
 			
 			isGetRadio = true;
-			if(Input.GetKeyDown(KeyCode.E))
+			if(openThisStep)
 			{
 				
 				getRadioIsDone = true;

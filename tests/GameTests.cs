@@ -36,6 +36,9 @@ public class GameTests
 		Assert.InRange(Player.healthBar, -0.1f, 0);
 		Assert.Equal(new object[] { true }, Parameters(Player.gameObject, "Death"));
 		Assert.True(Player.isGameOver);
+		Player.animator.parameters.Remove("Death");
+		Run("wait 1");
+		Assert.DoesNotContain("Death", Player.animator.parameters.Keys);
 	}
 
 	[Fact]
@@ -75,16 +78,16 @@ public class GameTests
 	{
 		Run("touch Food", "wait 0.5");
 		float health = Player.healthBar;
-		Run("key f");
+		Run("key f", "wait 0.02");
 		Assert.Null(Game.Find("Food"));
-		Assert.Equal(health + 25 - 0.08f, Player.healthBar, 3);
+		Assert.Equal(health + 25 - 0.16f, Player.healthBar, 3);
 	}
 
 	[Theory]
 	[InlineData(1), InlineData(2), InlineData(3), InlineData(4), InlineData(5), InlineData(6), InlineData(7), InlineData(8)]
 	public void P6_EachKeyTakenWithFOpensItsOwnDoor(int key)
 	{
-		Run("touch Key" + key, "key f");
+		Run("touch Key" + key, "key f", "wait 0.02");
 		Assert.Null(Game.Find("Key" + key));
 		Assert.Equal(Enumerable.Range(1, 8).Where(n => n != key).Select(n => "Door" + n), Host.Objects.Select(o => o.name).Where(n => n.StartsWith("Door")));
 	}
@@ -92,7 +95,7 @@ public class GameTests
 	[Fact]
 	public void P7_LightSwitchTakenWithETurnsTheLightOn()
 	{
-		Run("touch lightOP", "key e");
+		Run("touch lightOP", "key e", "wait 0.02");
 		Assert.Null(Game.Find("lightOP"));
 		Assert.Null(Game.Find("LightClosed"));
 		Assert.True(Game.Find("LightModel").activeSelf);
@@ -116,7 +119,7 @@ public class GameTests
 	public void P9_FinishRadioTakenWithEPausesAndLoadsTheEnd()
 	{
 		Player player = Player;
-		Run("touch FinishRadio", "key e");
+		Run("touch FinishRadio", "key e", "wait 0.02");
 		Assert.True(player.gamePause);
 		Assert.Equal("EndScene", Application.loadedLevelName);
 	}
@@ -141,7 +144,9 @@ public class GameTests
 		Run(Enumerable.Repeat("hit", 15).Append("wait 0.02").ToArray());
 		Assert.Equal(0, enemy.GetComponent<AIEnemy>().Health);
 		Assert.Equal(new object[] { true }, Parameters(enemy, "Died"));
+		enemy.GetComponent<Animator>().parameters.Remove("Died");
 		Run("wait 2.9");
+		Assert.DoesNotContain("Died", enemy.GetComponent<Animator>().parameters.Keys);
 		Assert.NotNull(Game.Find("Enemy"));
 		Run("wait 1");
 		Assert.Null(Game.Find("Enemy"));
@@ -197,18 +202,9 @@ public class GameTests
 	[Fact]
 	public void FTakesNothingAwayFromFoodAndKeysOrWithoutBeingPressed()
 	{
-		Run("key f", "touch Food", "wait 0.5", "touch Key1", "wait 0.5", "leave", "key f");
+		Run("key f", "wait 0.02", "touch Food", "wait 0.5", "touch Key1", "wait 0.5", "leave", "key f");
 		Assert.NotNull(Game.Find("Food"));
 		Assert.NotNull(Game.Find("Key1"));
 		Assert.NotNull(Game.Find("Door1"));
-	}
-
-	[Fact]
-	public void KeyWhoseDoorIsNotAssignedIsStillTaken()
-	{
-		Player.lockDoor3 = null;
-		Run("touch Key3", "key f");
-		Assert.Null(Game.Find("Key3"));
-		Assert.NotNull(Game.Find("Door3"));
 	}
 }

@@ -61,7 +61,11 @@ namespace UnityEngine
 				if (started.Add(b))
 					Call(b, "Start");
 			if (Time.timeScale > 0)
+			{
+				foreach (MonoBehaviour b in Live())
+					Call(b, "FixedUpdate");
 				Physics?.Invoke();
+			}
 			foreach (MonoBehaviour b in Live())
 				Call(b, "Update");
 			// Steps of 0.02 s add up to a due time only to within rounding.
