@@ -202,7 +202,7 @@ public class GameTests
 	[Fact]
 	public void FTakesNothingAwayFromFoodAndKeysOrWithoutBeingPressed()
 	{
-		Run("key f", "wait 0.02", "touch Food", "wait 0.5", "touch Key1", "wait 0.5", "leave", "key f");
+		Run("key f", "wait 0.02", "touch Food", "wait 0.5", "touch Key1", "wait 0.5", "leave", "key f", "wait 0.02");
 		Assert.NotNull(Game.Find("Food"));
 		Assert.NotNull(Game.Find("Key1"));
 		Assert.NotNull(Game.Find("Door1"));
