@@ -167,8 +167,6 @@ public class Player : MonoBehaviour
 	
 	void UpdateMovement()
 	{
-		Vector3 motion = inputVec;
-
 		GetCameraRelativeMovement();
 		// Rotate toward movement direction
 		RotateTowardMovementDirection();
